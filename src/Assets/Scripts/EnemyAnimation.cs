@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class EnemyAnimation : MonoBehaviour
+{
+	public void OnAppeared()
+	{
+		GetComponentInParent<Enemy>().OnAppeared();
+	}
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class Fist : MonoBehaviour
+{
+	void OnAnimationFinished()
+	{
+		GameObject parent = gameObject.transform.parent.gameObject;
+		UnityEngine.Object.Destroy(gameObject);
+		UnityEngine.Object.Destroy(parent);
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class EffectAnimation : MonoBehaviour
+{
+    private void OnAnimationFinish()
+    {
+        Destroy(gameObject);
+    }
+}
