@@ -138,11 +138,11 @@ namespace UnityEngine
         }
 
         // 聞こえているクリップ（Host の sound）
-        public IEnumerable<AudioClip> Sounding()
+        public IEnumerable<(AudioClip clip, bool loop)> Sounding()
         {
             if (paused) yield break;
-            if (playing && delay <= 0) yield return clip;
-            foreach (var s in shots) yield return s.clip;
+            if (playing && delay <= 0) yield return (clip, loop);
+            foreach (var s in shots) yield return (s.clip, false);
         }
 
         internal override void Tick(float dt)

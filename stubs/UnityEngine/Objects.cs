@@ -130,6 +130,14 @@ namespace UnityEngine
             return default;
         }
 
+        public T[] GetComponents<T>() => components.OfType<T>().ToArray();
+
+        public bool TryGetComponent<T>(out T component)
+        {
+            component = components.OfType<T>().FirstOrDefault();
+            return component is not null;
+        }
+
         public T GetComponentInParent<T>()
         {
             for (var t = transform; t is not null; t = t.parent)

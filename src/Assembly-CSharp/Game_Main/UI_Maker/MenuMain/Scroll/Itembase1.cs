@@ -58,6 +58,7 @@ public class Itembase1 : MonoBehaviour
 
         //画面更新
         UI1_Reload(0);
+        All_lvup();
     }
 
     //---------------------------------
@@ -223,6 +224,7 @@ public class Itembase1 : MonoBehaviour
 
         //レベル進める
         Game_Main.waza_p[no]++;
+        lvup_bonus(no);
 
         //レベル表示更新
         UI1_Reload(1);
@@ -290,6 +292,7 @@ public class Itembase1 : MonoBehaviour
             //ダイヤモンドボーナスを入れる
             if (num > 0)
             {
+                Game_Main.diamond += num;
                 Game_Main.Dialog_flag = 101;
                 Dailog_Main.dailog_text = Game_Main.Dialog_text.list[42].name + num.ToString() + Game_Main.Dialog_text.list[43].name;
             }
