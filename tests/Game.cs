@@ -1,0 +1,58 @@
+using System;
+using System.IO;
+using System.Reflection;
+using System.Text;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// 新しいゲームを Host と同じシーンで動かす
+public static class Game
+{
+    public static string Data;
+
+    public static void New(Action<string> before = null)
+    {
+        Engine.Reset();
+        Data = Path.Combine(Path.GetTempPath(), "idlebattle-test-" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(Data);
+        Application.persistentDataPath = Data;
+        Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+        // 最初のコミットが戻さない static
+        Game_Main.op_flg = 0;
+        Game_Main.next_shopflg = 0;
+        Game_Main.multi_kuoka_flg = 0;
+        Game_Main.multi_yoyaku = 0;
+        Game_Main.multi_yoyaku_timer = 0;
+        Game_Main.multi_shop = 0;
+        Tutorial.Tutorial_flag = 0;
+        Story.Story_flag = 0;
+        Story.end_flg = 0;
+        typeof(IAPManager).GetField("controller", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        UnityEngine.Purchasing.UnityPurchasing.nextPurchasePaid = false;
+        AdFurikun.ADF_Json.AdfurikunMovieRewardUtility.fail = false;
+        Tapjoy.TJ.currencyBalance = 0;
+        Social.Reset();
+        before?.Invoke(Data);
+        Program.Start(Data);
+    }
+
+    // コマンドを順に実行して、表示された文字を返す
+    public static string Run(params string[] lines)
+    {
+        var sb = new StringBuilder();
+        foreach (var l in lines) sb.Append(Program.Run(l));
+        return sb.ToString();
+    }
+
+    // ストーリーとチュートリアル1を読み、最初の敵が出るまで
+    public static void ToBattle()
+    {
+        Run("wait 3", "click Story/bak/Button", "click Story/bak/Button", "click Story/bak/Button", "wait 3");
+        for (int i = 0; i < 4; i++) Run("click Tutorial/bak/dialog/Button");
+        Run("wait 2");
+    }
+
+    public static string Text(string path) => GameObject.Find(path)?.GetComponent<UnityEngine.UI.Text>().text;
+}
