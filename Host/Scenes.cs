@@ -49,7 +49,7 @@ public static class Scenes
 
     static void BuildUI()
     {
-        var bgm = Sound(new GameObject("BgmManager"), 2);
+        var bgm = Sound(new GameObject("BgmManager"), 1);
         var se = Sound(new GameObject("SeManager"), 4);
         var voice = Sound(new GameObject("VoiceManager"), 2);
         new GameObject("UI_SE").AddComponent<UI_SE>().goSeManager = se;
