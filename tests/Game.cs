@@ -26,6 +26,7 @@ public static class Game
         Game_Main.multi_yoyaku = 0;
         Game_Main.multi_yoyaku_timer = 0;
         Game_Main.multi_shop = 0;
+        Game_Main.IntersAD_time2 = 0;
         Tutorial.Tutorial_flag = 0;
         Story.Story_flag = 0;
         Story.end_flg = 0;
@@ -36,6 +37,17 @@ public static class Game
         Social.Reset();
         before?.Invoke(Data);
         Program.Start(Data);
+    }
+
+    // 読み込んだセーブを setup で変えてから、stage-now の戦闘から始める
+    public static void At(int stage, int now, Action setup = null)
+    {
+        New();
+        Run("wait 0.1");
+        Game_Main.stage = stage;
+        Game_Main.stage_now = now;
+        setup?.Invoke();
+        Run("wait 3.5");
     }
 
     // コマンドを順に実行して、表示された文字を返す
@@ -49,10 +61,25 @@ public static class Game
     // ストーリーとチュートリアル1を読み、最初の敵が出るまで
     public static void ToBattle()
     {
+        New();
         Run("wait 3", "click Story/bak/Button", "click Story/bak/Button", "click Story/bak/Button", "wait 3");
         for (int i = 0; i < 4; i++) Run("click Tutorial/bak/dialog/Button");
         Run("wait 2");
     }
 
+    public static void Flick() => Run("flick 200 600 440 620");
+
+    // とどめまでフリックして、次の敵が出るまで待つ
+    public static void Beat()
+    {
+        for (int i = 0; i < 100 && Game_Main.enemy_hp_now > 0; i++) Flick();
+        Flick();
+        Run("wait 2.5");
+    }
+
+    public static void Menu(int no) => Run("click UI/UI_B/UI_Button" + no, "wait 1");
+
     public static string Text(string path) => GameObject.Find(path)?.GetComponent<UnityEngine.UI.Text>().text;
+
+    public static string Dialog() => Run("show Dialog");
 }
