@@ -82,4 +82,18 @@ public static class Game
     public static string Text(string path) => GameObject.Find(path)?.GetComponent<UnityEngine.UI.Text>().text;
 
     public static string Dialog() => Run("show Dialog");
+
+    // 名前の付いたオブジェクトの数（エフェクトなど、文字を持たないもの）
+    public static int Count(string name)
+    {
+        int n = 0;
+        void Walk(Transform t)
+        {
+            if (t.gameObject.name == name) n++;
+            for (int i = 0; i < t.childCount; i++) Walk(t.GetChild(i));
+        }
+        for (int i = 0; i < UnityEngine.SceneManagement.SceneManager.sceneCount; i++)
+            foreach (var go in UnityEngine.SceneManagement.SceneManager.GetSceneAt(i).GetRootGameObjects()) Walk(go.transform);
+        return n;
+    }
 }
