@@ -32,6 +32,7 @@ public static class Program
     public static void Start(string dataPath)
     {
         Application.persistentDataPath = dataPath;
+        Application.version = "1.0.0";
         Scenes.Register();
         SceneManager.LoadScene("Load");
     }

@@ -62,8 +62,7 @@ public static class Scenes
         new GameObject("AdfurikunMovieRewardUtility").AddComponent<AdfurikunMovieRewardUtility>();
         new GameObject("Tapjoymain").AddComponent<Tapjoymain>();
 
-        var enemyBase = BuildEnemy(bgm, se, voice);
-        BuildEffects(enemyBase);
+        var enemyBase = BuildEnemy(bgm, se, voice, BuildEffects());
 
         var ui = new GameObject("UI");
         ui.AddComponent<Animator>()
@@ -130,7 +129,7 @@ public static class Scenes
         Click(story, "bak/Button", s.OnButton);
     }
 
-    static GameObject BuildEnemy(GameObject bgm, GameObject se, GameObject voice)
+    static GameObject BuildEnemy(GameObject bgm, GameObject se, GameObject voice, GameObject effect)
     {
         var number = Prefab("DamageNumber");
         number.AddComponent<DamageNumber>().figure = Sprite2D(Prefab("figure"));
@@ -172,11 +171,11 @@ public static class Scenes
             .Set("voiceGameOverClip", new AudioClip("Sound/Voice/gameover", 2f));
 
         new GameObject("Player").AddComponent<TouchManager>()
-            .Set("enemy", enemyBase.GetComponent<Enemy>()).Set("goCutIn", cutIn);
+            .Set("enemy", enemyBase.GetComponent<Enemy>()).Set("goEffectManager", effect).Set("goCutIn", cutIn);
         return enemyBase;
     }
 
-    static void BuildEffects(GameObject enemyBase)
+    static GameObject BuildEffects()
     {
         var effect = new GameObject("EffectManager");
         effect.AddComponent<EffectManager>();
@@ -192,7 +191,7 @@ public static class Scenes
         coin.AddComponent<Animator>();
         coins.AddComponent<EffectCoinEmitter>().Coin = coin;
         effect.AddComponent<EffectCoinManager>().CoinEmitter = coins;
-        GameObject.Find("Player").GetComponent<TouchManager>().Set("goEffectManager", effect);
+        return effect;
     }
 
     static T Items<T>(GameObject ui, int no) where T : MonoBehaviour =>

@@ -28,7 +28,6 @@ namespace Numerics
 
         public static BigInteger operator +(BigInteger a, BigInteger b) => new BigInteger(a.v + b.v);
         public static BigInteger operator -(BigInteger a, BigInteger b) => new BigInteger(a.v - b.v);
-        public static BigInteger operator -(BigInteger a) => new BigInteger(-a.v);
         public static BigInteger operator *(BigInteger a, BigInteger b) => new BigInteger(a.v * b.v);
         public static BigInteger operator /(BigInteger a, BigInteger b) => new BigInteger(a.v / b.v);
         public static BigInteger operator %(BigInteger a, BigInteger b) => new BigInteger(a.v % b.v);

@@ -147,7 +147,7 @@ namespace UnityEngine
 
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
 
-        public Component AddComponent(Type type)
+        internal Component AddComponent(Type type)
         {
             var c = (Component)Activator.CreateInstance(type);
             c.gameObject = this;
@@ -189,7 +189,6 @@ namespace UnityEngine
         public new string name { get => gameObject.name; set => gameObject.name = value; }
         public T GetComponent<T>() => gameObject.GetComponent<T>();
         public T GetComponentInParent<T>() => gameObject.GetComponentInParent<T>();
-        public void SendMessage(string methodName, object value = null) => gameObject.SendMessage(methodName, value);
 
         internal virtual Component Copy() => (Component)MemberwiseClone();
         internal virtual void Enabled() { }

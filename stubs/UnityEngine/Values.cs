@@ -12,7 +12,6 @@ namespace UnityEngine
         public static Vector2 zero => new Vector2(0, 0);
         public static implicit operator Vector3(Vector2 v) => new Vector3(v.x, v.y, 0);
         public static implicit operator Vector2(Vector3 v) => new Vector2(v.x, v.y);
-        public override string ToString() => $"({x}, {y})";
     }
 
     public struct Vector3
@@ -23,11 +22,6 @@ namespace UnityEngine
         public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
         public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
         public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
-        public static bool operator ==(Vector3 a, Vector3 b) => a.x == b.x && a.y == b.y && a.z == b.z;
-        public static bool operator !=(Vector3 a, Vector3 b) => !(a == b);
-        public override bool Equals(object o) => o is Vector3 v && v == this;
-        public override int GetHashCode() => (x, y, z).GetHashCode();
-        public override string ToString() => $"({x}, {y}, {z})";
     }
 
     public struct Quaternion
@@ -86,7 +80,7 @@ namespace UnityEngine
     {
         public static int targetFrameRate;
         public static bool isShowingSplashScreen => false;
-        public static string version = "1.0.0";
+        public static string version = "";
         public static string bundleIdentifier = "com.example.idlebattle";
         public static NetworkReachability internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
         public static string persistentDataPath = ".";
@@ -107,8 +101,6 @@ namespace UnityEngine
     {
         public static ScreenOrientation orientation = ScreenOrientation.Portrait;
         public static bool autorotateToPortrait, autorotateToLandscapeLeft, autorotateToLandscapeRight, autorotateToPortraitUpsideDown;
-        public static int width => 640;
-        public static int height => 1136;
     }
 
     public enum KeyCode { Escape }
@@ -119,7 +111,6 @@ namespace UnityEngine
         static bool held, down, up;
         static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>();
         public static Vector3 mousePosition { get; private set; }
-        public static bool GetMouseButton(int button) => button == 0 && held;
         public static bool GetMouseButtonDown(int button) => button == 0 && down;
         public static bool GetMouseButtonUp(int button) => button == 0 && up;
         public static bool GetKey(KeyCode key) => keys.Contains(key);
