@@ -15,6 +15,7 @@ public static class Game
     public static void New(Action<string> before = null)
     {
         Engine.Reset();
+        if (Data != null) Directory.Delete(Data, true);
         Data = Path.Combine(Path.GetTempPath(), "idlebattle-test-" + Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(Data);
         Application.persistentDataPath = Data;
