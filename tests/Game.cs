@@ -40,6 +40,13 @@ public static class Game
         Program.Start(Data);
     }
 
+    // 同じセーブでもう一度起動する
+    public static void Restart()
+    {
+        var prefs = File.ReadAllText(Path.Combine(Data, "PlayerPrefs.json"));
+        New(d => File.WriteAllText(Path.Combine(d, "PlayerPrefs.json"), prefs));
+    }
+
     // 読み込んだセーブを setup で変えてから、stage-now の戦闘から始める
     public static void At(int stage, int now, Action setup = null)
     {

@@ -15,10 +15,9 @@ public class SaveTests
         Assert.Contains("セーブして終了しますか？", Game.Dialog());
         Game.Run("click Dialog/Back/Type2/Button1");
         Assert.True(Application.quitRequested);
-        var data = Game.Data;
         var coins = Game_Main.money;
 
-        Game.New(d => File.Copy(Path.Combine(data, "PlayerPrefs.json"), Path.Combine(d, "PlayerPrefs.json")));
+        Game.Restart();
         Game.Run("wait 4");
         Assert.Equal(coins, Game_Main.money);
         Assert.Equal(2, Game_Main.waza_p[0]);

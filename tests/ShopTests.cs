@@ -44,8 +44,7 @@ public class ShopTests
         Game.Run("wait 3");
         Assert.Equal(60, Game_Main.diamond);
         Assert.Contains("これまでのレベルボーナス！ ダイヤ60個", Game.Dialog());
-        var data = Game.Data;
-        Game.New(d => System.IO.File.Copy(System.IO.Path.Combine(data, "PlayerPrefs.json"), System.IO.Path.Combine(d, "PlayerPrefs.json")));
+        Game.Restart();
         Game.Run("wait 3");
         Assert.Equal(60, Game_Main.diamond);
         Assert.Equal(0, Game_Main.Dialog_flag);
