@@ -54,7 +54,6 @@ namespace UnityEngine
             map[src.transform] = go.transform;
             go.transform.localPosition = src.transform.localPosition;
             go.transform.localScale = src.transform.localScale;
-            go.transform.sizeDelta = src.transform.sizeDelta;
             foreach (var c in src.components.Skip(1))
             {
                 var cc = c.Copy();
@@ -71,8 +70,7 @@ namespace UnityEngine
         {
             if (obj is null) return;
             if (t > 0) { Engine.delayed.Add((obj, Time.time + t)); return; }
-            var go = obj as GameObject;
-            if (go is null) { var c = (Component)obj; c.destroyed = true; c.gameObject.components.Remove(c); return; }
+            var go = (GameObject)obj;
             if (go.transform.parentT is not null) go.transform.parentT.children.Remove(go.transform);
             else go.scene?.roots.Remove(go);
             Kill(go);
@@ -221,7 +219,6 @@ namespace UnityEngine
     {
         internal Transform parentT;
         internal List<Transform> children = new List<Transform>();
-        internal Vector2 sizeDelta;
 
         public Vector3 localPosition { get; set; }
         public Vector3 localScale { get; set; } = new Vector3(1, 1, 1);
@@ -267,6 +264,6 @@ namespace UnityEngine
 
     public class RectTransform : Transform
     {
-        public new Vector2 sizeDelta { get => base.sizeDelta; set => base.sizeDelta = value; }
+        public Vector2 sizeDelta { get; set; }
     }
 }
