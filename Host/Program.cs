@@ -78,7 +78,7 @@ public static class Program
                 Frames(1);
                 return "";
             }
-            case "key":
+            case "key" when words.Length == 2 && words[1] == "escape":
                 Input.PressKey(KeyCode.Escape);
                 Frames(1);
                 return "";

@@ -99,8 +99,8 @@ public static class Scenes
         Slide(ui, "Option/Vertical/SE/Slider", m.SE_volume);
         Slide(ui, "Option/Vertical/Voice/Slider", m.Voice_volume);
 
-        var items1 = Items<Itembase1>(ui, 1);
-        var items2 = Items<Itembase2>(ui, 2);
+        Items<Itembase1>(ui, 1);
+        Items<Itembase2>(ui, 2);
         var items3 = Items<Itembase3>(ui, 3);
         for (int i = 0; i < 3; i++)
         {
