@@ -1,19 +1,8 @@
-using System;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
 public class AppTests
 {
-    static string Output(Action act)
-    {
-        var o = new StringWriter();
-        var stdout = Console.Out;
-        Console.SetOut(o);
-        try { act(); } finally { Console.SetOut(stdout); }
-        return o.ToString();
-    }
-
     [Fact]
     public void From_stage_9_the_interstitial_shows_after_the_fifth_menu_close()
     {
@@ -22,7 +11,7 @@ public class AppTests
         for (int i = 0; i < 5; i++)
         {
             Assert.Contains("SoundMenuOK", Game.Run("click UI/UI_B/UI_Button1", "sound", "wait 1"));
-            log += Output(() => Game.Run("click UI/UI_B/UI_Button6", "wait 1"));
+            log += Game.Output(() => Game.Run("click UI/UI_B/UI_Button6", "wait 1"));
         }
         Assert.Equal(1, Game_Main.IntersAd_lv);
         Assert.Single(log.Split("interstitial"), s => s.Contains("shown and closed"));
@@ -33,10 +22,10 @@ public class AppTests
     [Fact]
     public void At_stage_18_the_review_dialog_opens_the_store_link_once()
     {
-        string log = Output(() => Game.At(18, 1));
+        string log = Game.Output(() => Game.At(18, 1));
         Assert.Contains("Adfurikun banner 0 shown", log);
         Assert.Contains("楽しんでいますか？", Game.Run("wait 2", "show Dialog"));
-        log = Output(() => Game.Run("click Dialog/Back/Type4/Button1"));
+        log = Game.Output(() => Game.Run("click Dialog/Back/Type4/Button1"));
         Assert.Contains("OpenURL https://example.com/review", log);
         Assert.Equal(1, Game_Main.review);
     }
@@ -54,12 +43,12 @@ public class AppTests
     public void Leaving_saves_and_schedules_the_push_and_coming_back_cancels_it()
     {
         Game.At(2, 2, () => { Game_Main.syugyou_p[0] = 1; Game_Main.money = 777; });
-        var log = Output(() => Game.Run("pause"));
+        var log = Game.Output(() => Game.Run("pause"));
         Assert.Contains("Mypushplugin.sendpush(アイドルバトル, バイト代が満タンです, バイト代がたまりました！受け取りに来てね, ", log);
         Assert.Equal(0, SaveData.load());
         Assert.Equal(777, Game_Main.money);
-        Assert.Contains("Mypushplugin.cancelpush(0)", Output(() => Game.Run("resume")));
+        Assert.Contains("Mypushplugin.cancelpush(0)", Game.Output(() => Game.Run("resume")));
         Game.Run("click UI/UI_B/UI_Button5", "wait 1", "click UI/Option/Vertical/Push1/Button");
-        Assert.DoesNotContain("sendpush", Output(() => Game.Run("pause")));
+        Assert.DoesNotContain("sendpush", Game.Output(() => Game.Run("pause")));
     }
 }

@@ -28,7 +28,7 @@ public class DataTests
     }
 
     [Fact]
-    public void Every_stage_names_its_enemies_and_every_tutorial_and_story_ends()
+    public void Texts_cover_every_index_read_and_every_tutorial_ends()
     {
         Game.New();
         Game.Run("wait 0.1");

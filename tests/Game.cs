@@ -75,6 +75,16 @@ public static class Game
         Run("wait 2");
     }
 
+    // スタンドインが Debug.Log で知らせたこと
+    public static string Output(Action act)
+    {
+        var o = new StringWriter();
+        var stdout = Console.Out;
+        Console.SetOut(o);
+        try { act(); } finally { Console.SetOut(stdout); }
+        return o.ToString();
+    }
+
     public static void Flick() => Run("flick 200 600 440 620");
 
     // とどめまでフリックして、次の敵が出るまで待つ

@@ -18,14 +18,10 @@ public class OptionSnsTests
         Assert.Equal("OFF", Game.Text(Opt + "Push1/Button/Text"));
         Game.Run("click " + Opt + "fps");
         Assert.Null(GameObject.Find("FPS"));
-        var o = new System.IO.StringWriter();
-        var stdout = System.Console.Out;
-        System.Console.SetOut(o);
-        Game.Run("click " + Opt + "toiawase", "click " + Opt + "koukoku", "click " + Opt + "ranking");
-        System.Console.SetOut(stdout);
-        Assert.Contains("OpenURL https://example.com/contact", o.ToString());
-        Assert.Contains("OpenURL https://example.com/ad", o.ToString());
-        Assert.Contains("leaderboard shown", o.ToString());
+        var log = Game.Output(() => Game.Run("click " + Opt + "toiawase", "click " + Opt + "koukoku", "click " + Opt + "ranking"));
+        Assert.Contains("OpenURL https://example.com/contact", log);
+        Assert.Contains("OpenURL https://example.com/ad", log);
+        Assert.Contains("leaderboard shown", log);
         Assert.Equal(Game_Main.score, Social.scores["LEADERBOARD_ID_PLACEHOLDER"]);
     }
 
