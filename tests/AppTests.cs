@@ -14,7 +14,7 @@ public class AppTests
             log += Game.Output(() => Game.Run("click UI/UI_B/UI_Button6", "wait 1"));
         }
         Assert.Equal(1, Game_Main.IntersAd_lv);
-        Assert.Single(log.Split("interstitial"), s => s.Contains("shown and closed"));
+        Assert.Equal(2, log.Split("interstitial 0 shown and closed").Length);
         Assert.Equal(0, Game_Main.IntersAd_cnt);
         Assert.False(Game_Main.AD_flg);
     }
