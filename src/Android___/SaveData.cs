@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Numerics;
 
 /*  ここから（No.10） セーブ・ロード関連 */
 
