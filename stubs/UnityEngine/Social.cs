@@ -16,7 +16,6 @@ namespace UnityEngine.SocialPlatforms
     public interface IAchievement
     {
         string id { get; }
-        double percentCompleted { get; }
         bool completed { get; }
     }
 }

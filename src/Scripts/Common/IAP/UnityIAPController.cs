@@ -49,11 +49,6 @@ public class UnityIAPController : IIAPController, IStoreListener
         listener.OnInitialized();
     }
 
-    public void OnInitializeFailed(InitializationFailureReason error)
-    {
-        listener.OnInitializeFailed(error);
-    }
-
     public PurchaseProcessingResult ProcessPurchase(PurchaseEventArgs e)
     {
         return listener.ProcessPurchase(e);
