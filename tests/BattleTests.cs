@@ -69,6 +69,8 @@ public class BattleTests
         Assert.Contains("UI/Gameover/btn2 [button]", panel);
         Assert.Contains("UI/Gameover/btn3 [button]", panel);
         Assert.Contains("Sound/BGM/gameover", Game.Run("sound"));
+        Game.Flick();
+        Assert.Equal("ボーンキング 1790", Game.Text("UI/Enemy_Gauge1/Enemy_Text"));
         Game.Run("click UI/Gameover/btn2");
         Assert.Contains("ダイヤ30個でボスに再挑戦しますか？", Game.Dialog());
         Game.Run("click Dialog/Back/Type2/Button1", "wait 1");

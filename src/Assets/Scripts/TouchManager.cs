@@ -43,7 +43,7 @@ public class TouchManager : MonoBehaviour
 
 	private void Attack(Vector3 vector)
 	{
-		if (!enemy.IsAttackable() || Game_Main.UI_flag != 0 || Game_Main.Dialog_flag != 0 || Game_Main.AD_flg)
+		if (!enemy.IsAttackable() || enemy.isGameOver || Game_Main.UI_flag != 0 || Game_Main.Dialog_flag != 0 || Game_Main.AD_flg)
 		{
 			return;
 		}
