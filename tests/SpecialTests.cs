@@ -41,7 +41,7 @@ public class SpecialTests
     [Fact]
     public void The_multi_bonus_from_stage_19_gives_its_effect_for_a_video_until_it_runs_out()
     {
-        Game.At(19, 2, () => Game_Main.money = 100000);
+        Game.At(19, 2, () => { Game_Main.money = 200000; Game_Main.waza_p[0] = 100; Game_Main.waza_dia[0] = 1; });
         Game.Run("wait 1");
         Game.Run("click UI/special/multi");
         Assert.Contains("動画を見ると", Game.Dialog());
@@ -53,13 +53,16 @@ public class SpecialTests
         Assert.Equal("スキル20%OFF", Game.Text("UI/Hero_window/kouka"));
         Assert.Null(GameObject.Find("UI/special/multi"));
         Game.Menu(1);
-        var price = UI_Sub.waza_nedan(0, 1);
+        var price = UI_Sub.waza_nedan(0, 100);
         Assert.Equal(UI_Sub.keta(price - price * 20 / 100), Game.Text("UI/MASK/UI_Scroll1/Vertical/Item0/MoneyBase/Price"));
+        var coins = Game_Main.money;
+        Game.Run("click UI/MASK/UI_Scroll1/Vertical/Item0/Button");
+        Assert.Equal(price - price * 20 / 100, coins - Game_Main.money);
         Game.Run("click UI/UI_B/UI_Button6", "wait 1");
 
         Game_Main.multi_kuoka_flg = 5;
         Game.Run("wait 0.1");
-        Assert.Equal("攻撃力 " + (UI_Sub.waza_atai(0, 1) * 120 / 100), Game.Text("UI/Hero_window/ATK_Now"));
+        Assert.Equal("攻撃力 " + (UI_Sub.waza_atai(0, 101) * 120 / 100), Game.Text("UI/Hero_window/ATK_Now"));
         Game_Main.multi_kouka_timer = Now - 200;
         Game.Run("wait 0.1");
         Assert.Equal(0, Game_Main.multi_kuoka_flg);

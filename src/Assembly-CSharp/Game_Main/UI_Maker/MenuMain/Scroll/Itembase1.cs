@@ -218,6 +218,11 @@ public class Itembase1 : MonoBehaviour
         UI_SE.SE(3);
 
         big = UI_Sub.waza_nedan(no, Game_Main.waza_p[no]);
+        if (Game_Main.multi_shop != 0)
+        {
+            big2 = big * Game_Main.multi_shop / 100;
+            big -= big2;
+        }
         big = UI_Sub.keta_s(big);
 
         UI_Sub.money_s((BigInteger)big*(-1));

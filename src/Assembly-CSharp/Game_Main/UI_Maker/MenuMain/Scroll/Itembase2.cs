@@ -241,6 +241,11 @@ public class Itembase2 : MonoBehaviour
         {
             big *= bai[j];
         }
+        if (Game_Main.multi_shop != 0)
+        {
+            big2 = big * Game_Main.multi_shop / 100;
+            big -= big2;
+        }
 
         big = UI_Sub.keta_s(big);
 
