@@ -267,6 +267,11 @@ public static class Scenes
     static void Click(GameObject root, string path, UnityAction action) =>
         root.transform.Find(path).GetComponent<Button>().onClick.AddListener(action);
 
-    static void Slide(GameObject root, string path, UnityAction<float> action) =>
-        root.transform.Find(path).GetComponent<Slider>().onValueChanged.AddListener(action);
+    // 音量スライダーは新しいセーブと同じ 1 から
+    static void Slide(GameObject root, string path, UnityAction<float> action)
+    {
+        var s = root.transform.Find(path).GetComponent<Slider>();
+        s.value = 1;
+        s.onValueChanged.AddListener(action);
+    }
 }

@@ -9,7 +9,7 @@ public class SaveTests
     [Fact]
     public void Progress_survives_a_restart_after_save_and_quit()
     {
-        Game.At(2, 2, () => Game_Main.money = 5000);
+        Game.At(2, 2, () => { Game_Main.money = 5000; Game_Main.opt_bgm = 0; });
         Game.Menu(1);
         Game.Run("click UI/MASK/UI_Scroll1/Vertical/Item0/Button", "click UI/UI_B/UI_Button6", "wait 1", "key escape");
         Assert.Contains("セーブして終了しますか？", Game.Dialog());
@@ -22,6 +22,7 @@ public class SaveTests
         Assert.Equal(coins, Game_Main.money);
         Assert.Equal(2, Game_Main.waza_p[0]);
         Assert.Equal("ステージ 2-2", Game.Text("UI/stage_text"));
+        Assert.Matches("BGM/battle.* volume 0 loop on", Game.Run("sound"));
     }
 
     [Fact]
