@@ -17,6 +17,9 @@ public class BattleTests
         Assert.Equal(0, Game_Main.money);
         Game.Flick();
         Assert.Equal(2, Game_Main.money);
+        // とどめのエフェクトは敵の位置に出る
+        var sfx = GameObject.Find("Sfx02(Clone)").transform.position;
+        Assert.Equal(GameObject.Find("EnemyBase").transform.position.x, sfx.x, 0.01f);
         Game.Run("wait 2.5");
         Assert.Equal("ステージ 1-2", Game.Text("UI/stage_text"));
         Assert.Equal("スライム 41", Game.Text("UI/Enemy_Gauge1/Enemy_Text"));

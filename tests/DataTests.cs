@@ -10,7 +10,9 @@ public class DataTests
         stages.Add("1,1,5,40,5,30,1,1,0,13,0,1".Split(','));
         stages.Add("2,0,5".Split(','));
         stages.Add("3,x,5,40,5,30,1,1,0,13,0,1".Split(','));
-        Assert.Single(stages.list);
+        stages.Add("4,0,5,120,5,30,2,1,0,14,1".Split(','));
+        Assert.Equal(2, stages.list.Count);
+        Assert.False(stages[2].iBossStage);
         Assert.Equal((1, 5, "40", 30f, 13, true), (stages[1].storyNo, stages[1].numEnemy, stages[1].enemyHP, stages[1].timeLimit, stages[1].bossID, stages[1].iBossStage));
 
         var lists = ScriptableObject.CreateInstance<DB_B002>();

@@ -223,6 +223,7 @@ public class Game_Main : MonoBehaviour{
             }
             long hour = (IntersAD_time2 - IntersAd_time) / 1800;
             IntersAd_lv -= (int)hour;
+            IntersAd_time += hour * 1800;
             if (IntersAd_lv < 1) {
                 IntersAd_lv = 1;
             } else if (IntersAd_lv > 3) {

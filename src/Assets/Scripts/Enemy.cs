@@ -595,7 +595,7 @@ public class Enemy : MonoBehaviour
 		}
 		this.stageNo = stageNo;
 		battleCount = 0;
-		UI_Sub.stage_set(stageNo, stageData.numEnemy, battleCount);
+		UI_Sub.stage_set(stageNo, StageDataSet[stageNo].numEnemy, battleCount);
 
 		isGameOver = false;
 		isBoss = false;

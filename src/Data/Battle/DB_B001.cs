@@ -62,7 +62,7 @@ public class DB_B001 : DB_BattleData {
 			int normalBattleBgmID = int.Parse (data [8]);
 			int bossID = int.Parse (data [9]);
 			int bossBattleBgmID = int.Parse (data [10]);
-            bool isBossStage = data[11].Equals("1");
+            bool isBossStage = data.Length > 11 && data[11].Equals("1");
 			
 			Xlsdata d = new Xlsdata(storyNo, numEnemy, enemyHP, bossHPFactor, timeLimit, bgID, enemylistID, normalBattleBgmID, bossID, bossBattleBgmID, isBossStage);
 

@@ -10,6 +10,6 @@ public class EffectSfx02Manager : MonoBehaviour
     {
         GameObject obj = Instantiate(sfx);
 
-        obj.transform.position = new Vector3(0f, -0.5f, 0f);
+        obj.transform.position = position + new Vector3(0f, -0.5f, 0f);
     }
 }
