@@ -41,16 +41,16 @@ public class Itembase3 : MonoBehaviour, IIAPListener
 
         for (i = 0; i < 9; i++)
         {
-            item = (RectTransform)Instantiate(prefab);
+            item = Instantiate(prefab);
 
             item.name = "Item" + i.ToString();
             item.SetParent(transform, false);
-            bt = (Button)item.Find("Button").GetComponent<Button>();
+            bt = item.Find("Button").GetComponent<Button>();
             int j = i;
             bt.onClick.AddListener(() => { Button_s(j); });
         }
 
-        item = (RectTransform)Instantiate(prefab_Dummy);
+        item = Instantiate(prefab_Dummy);
         item.SetParent(transform, false);
 
         UI3_Reload(0);
